@@ -88,7 +88,7 @@ public class OptionHandler : MonoBehaviour {
                 PlayerPrefs.SetString("Settings",CurrentSetting); 
             } 
         } else { 
-            NewSetting(obj.name,i.sprite == Checked); 
+            NewSetting(obj.name,i.sprite != Checked); 
         } 
 
         if (Checked == null || Unchecked == null) { 
