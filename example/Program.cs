@@ -60,8 +60,9 @@ public static class Program {
         control.BulletPrefab.AddComponent<BulletHandler>();
         game.AlienBulletPrefab = Shot("AlienShot", "Untagged");
         game.AlienBulletPrefab.AddComponent<AlienBulletHandler>();
-        Buttons = new[] { 1, 2, 3 }.Select(key => Make("Button" + key, 0, -4.8f).AddComponent<CustomButton>()).ToArray();
+        Buttons = new CustomButton[3];
         for (int i = 0; i < Buttons.Length; i++) {
+            Buttons[i] = Make("Button" + (i + 1), 0, -4.8f).AddComponent<CustomButton>();
             Buttons[i].Key = i + 1;
         }
         GameObject panel = Make("Options", 0, 0);
