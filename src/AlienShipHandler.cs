@@ -64,7 +64,7 @@ public class AlienShipHandler : MonoBehaviour {
                 if (Returning && chance > 50) { 
                     gameObject.SetActive(false); 
                 } 
-                if (chance < 50 && !Returning) { 
+                if (chance <= 50 && !Returning) { 
                     Returning = true; 
                 } else { 
                     MovingLeft = true; 
@@ -74,7 +74,7 @@ public class AlienShipHandler : MonoBehaviour {
         if (MovingLeft) { 
             if (ship.position.x + ShipSize.x < -Camera.main.aspect*Camera.main.orthographicSize) 
             { 
-                if (Returning && chance < 50) { 
+                if (Returning && chance <= 50) { 
                     gameObject.SetActive(false); 
                 } 
                 if (chance > 50 && !Returning) { 
