@@ -30,7 +30,7 @@ public class AlienBulletHandler : MonoBehaviour {
         } 
     } 
 
-    void OnCollisionEnter2D(Collision2D coillider) { 
+    void OnCollisionEnter2D(Collision2D collision) { 
         Destroy(gameObject); 
     } 
 }

@@ -62,11 +62,11 @@ public class AlienHandler : MonoBehaviour {
     /// <summary>
     /// AlienAlive blocks a second score from further contacts during the explode delay.
     /// </summary>
-    void OnCollisionEnter2D(Collision2D coillider) { 
+    void OnCollisionEnter2D(Collision2D collision) { 
         if (_player == null) { 
             return; 
         } 
-        if (AlienAlive && coillider.transform.tag == "Player") { 
+        if (AlienAlive && collision.transform.tag == "Player") { 
             AlienAlive = false; 
             animator.Play("Explode"); 
             AlienKillTime = Time.time + AlienDestroyDelay; 

@@ -103,11 +103,11 @@ public class AlienShipHandler : MonoBehaviour {
     } 
 
 
-    void OnCollisionEnter2D(Collision2D coillider) { 
+    void OnCollisionEnter2D(Collision2D collision) { 
         if (_player == null) { 
             return; 
         } 
-        if (shipAlive && coillider.transform.tag == "Player") { 
+        if (shipAlive && collision.transform.tag == "Player") { 
             shipAlive = false; 
             Animator.Play("Explode"); 
             shipKillTime = Time.time + AlienDestroyDelay; 
