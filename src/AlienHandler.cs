@@ -39,10 +39,9 @@ public class AlienHandler : MonoBehaviour {
         if (GameHandler == null) { 
             return; 
         } 
-        Vector3 CamBounds = _alien.position; 
         // Half-width is added because position is the centre; reaching the camera's right edge
         // (aspect × orthographic size) turns the formation left.
-        if ((CamBounds.x + AlienSize.x/2) > (Camera.main.aspect * Camera.main.orthographicSize)) { 
+        if ((_alien.position.x + AlienSize.x/2) > (Camera.main.aspect * Camera.main.orthographicSize)) { 
             GameHandler.SetDirectionToRight(false, AlienSize.x/2); 
         } 
         if ((_alien.position.x-AlienSize.x/2) < (-Camera.main.aspect * Camera.main.orthographicSize)) { 
