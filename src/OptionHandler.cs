@@ -43,7 +43,7 @@ public class OptionHandler : MonoBehaviour {
             } 
             // Any value other than the exact text "true" reads as false. Add throws on a duplicate
             // name, so a second load on the same instance fails.
-            this.Settings.Add(NameValue[0],(NameValue[1] == "true") ? true : false); 
+            this.Settings.Add(NameValue[0],NameValue[1] == "true"); 
             if (Checked == null || Unchecked == null) { 
                 continue; 
             } 
