@@ -14,7 +14,7 @@ public class AlienShipHandler : MonoBehaviour {
     private float shipKillTime; 
     private float ShipNextMove; 
     private bool MovingLeft = true; 
-    private float ShipMovementSpeed; 
+    private float ShipMoveInterval; 
     private int chance = 100; 
     private bool Returning = false; 
     private Vector2 CameraBounds = Vector2.zero; 
@@ -30,7 +30,7 @@ public class AlienShipHandler : MonoBehaviour {
         ShipSize = ship.GetComponent<Collider2D>().bounds.size; 
         // ShipMoveSpeed is taken as steps per second; its inverse is seconds between steps, e.g. 4
         // gives 0.25 s.
-        ShipMovementSpeed = 1.0f/GameHandler.ShipMoveSpeed; 
+        ShipMoveInterval = 1.0f/GameHandler.ShipMoveSpeed; 
         CameraBounds = new Vector2(Camera.main.aspect*Camera.main.orthographicSize,Camera.main.orthographicSize); 
         chance = Random.Range(0,100); 
         if (Animator == null) { 
@@ -92,7 +92,7 @@ public class AlienShipHandler : MonoBehaviour {
         { 
             return; 
         } 
-        ShipNextMove = Time.time + ShipMovementSpeed; 
+        ShipNextMove = Time.time + ShipMoveInterval; 
         // The move sound plays only on the first crossing.
         if (!Returning) { 
             GameHandler.SoundManager.PlayShipMove1(); 
